@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+using UnityEngine.Events;
+
+internal static class ListPool<T>
+{
+    /// <summary>
+    /// One pool per element type. Every list taken with Get must be released once and not used
+    /// after.
+    /// </summary>
+    private static readonly ObjectsPools<List<T>> s_ListPool = new ObjectsPools<List<T>>(null, new UnityAction<List<T>>(l => l.Clear()));
+
+    public static List<T> Get()
+    {
+        return s_ListPool.Get();
+    }
+
+    public static void Release(List<T> toRelease)
+    {
+        s_ListPool.Release(toRelease);
+    }
+}
