@@ -243,6 +243,8 @@ public class Ball : MonoBehaviour
         }
         
         {
+            Player.上一次连击 = Time.time;
+            Player.连击 = 类型;
             switch (类型)
             {
 
@@ -276,8 +278,6 @@ public class Ball : MonoBehaviour
                 case 9: return SoundName.boom10;
 
             }
-            Player.上一次连击 = Time.time;
-            Player.连击 = 类型;
         }
         return SoundName.boom1;
     }
