@@ -64,7 +64,7 @@ public static class Scene
         fly.移动速度 = 0.5f;
         fly.延迟时间 = 0.3f;
         fly.数值 = new[] { Add<TextMeshPro>("数值", coins.transform), Add<TextMeshPro>("数值影", coins.transform) };
-        var balls = Enumerable.Range(0, 10).Select(i => Ball("球" + i, i, "球", 0.9f + 0.3f * i, effects, coins)).ToArray();
+        var balls = Enumerable.Range(0, 10).Select(i => Ball("球" + i, i, "球", 1.2f + 0.35f * i, effects, coins)).ToArray();
         var props = new[] { Ball("黑洞球", 10, "黑洞", 1.2f, effects, coins), Ball("闪电球", 11, "闪电链", 1.2f, effects, coins), Ball("吞噬球", 12, "吞噬", 1.2f, effects, coins) };
         props[2].GetComponent<CircleCollider2D>().isTrigger = true;
         var appear = Make("出现特效");
@@ -124,10 +124,10 @@ public static class Scene
         back.棍子 = sticks;
 
         Wall("地面", 0, -7.5f, 12, 1);
-        Wall("左墙", -5.5f, 0, 1, 20);
-        Wall("右墙", 5.5f, 0, 1, 20);
-        Add<FinishLineChecker>("结束线", null, -5, 5).type = 1;
+        Wall("左墙", -4.5f, 0, 1, 20);
+        Wall("右墙", 4.5f, 0, 1, 20);
+        Add<FinishLineChecker>("结束线", null, -4, 5).type = 1;
         var warning = Add<Animator>("终点线", null, 0, 4);
-        Add<FinishLineChecker>("警告线", warning.transform, -5, 0);
+        Add<FinishLineChecker>("警告线", warning.transform, -4, 0);
     }
 }

@@ -160,7 +160,9 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static string persistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "unity-standin");
+        static string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "unity-standin");
+        /// <summary>A folder that exists; the tests point it elsewhere.</summary>
+        public static string persistentDataPath { get => Directory.CreateDirectory(path).FullName; set => path = value; }
     }
 
     /// <summary>Reads from the Resources folder beside the build output: text files as TextAsset, audio files as AudioClip.</summary>
@@ -200,7 +202,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value)
         {
             Values()[key] = value;
-            Directory.CreateDirectory(Application.persistentDataPath);
             File.WriteAllLines(File_, values.Select(p => p.Key + "\t" + p.Value));
         }
     }
