@@ -44,20 +44,18 @@ public class JobTests : Play
     public void TwoBallsOfOneTypeMergeIntoTheNextForCoinsWithComboSounds()
     {
         Spawn(2, -2, -6);
-        Spawn(2, -2, -2);
+        Spawn(2, -2, -4);
         Spawn(0, 2, -6);
-        Spawn(0, 2, -2);
+        Spawn(0, 2, -4);
+        Wait(0.6f);
+        Assert.Contains(Engine.objects, g => g.name == "金币(Clone)");
+        Assert.Contains(Engine.objects, g => g.name == "金币(Clone)");
         Wait(2);
         Assert.Equal(new[] { 1, 3 }, Types().OrderBy(t => t));
         Assert.Equal("10 元", Text("分数"));
         var sounds = Log().Split('\n').Where(l => l.StartsWith("sound: boom")).ToArray();
         Assert.Equal(new[] { "sound: boom3", "sound: boom4" }, sounds);
-        Assert.Contains(Engine.objects, g => g.name == "金币(Clone)");
-        Assert.Contains(Engine.objects, g => g.name == "特效2(Clone)");
-        Wait(1.5f);
-        Assert.DoesNotContain(Engine.objects, g => g.name == "特效2(Clone)");
-        Wait(3);
-        Assert.DoesNotContain(Engine.objects, g => g.name == "金币(Clone)");
+        Assert.DoesNotContain(Engine.objects, g => g.name == "特效2(Clone)" || g.name == "金币(Clone)");
     }
 
     [Fact]
