@@ -43,6 +43,7 @@ public class JobTests : Play
     [Fact]
     public void TwoBallsOfOneTypeMergeIntoTheNextForCoinsWithComboSounds()
     {
+        Wait(0.5f);
         Spawn(2, -2, -6);
         Spawn(2, -2, -4);
         Spawn(0, 2, -6);
