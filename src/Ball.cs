@@ -135,16 +135,16 @@ public class Ball : MonoBehaviour
 
                 Ui.增加金币(获得金币());
                 SoundManager.Instance.PlayEffect(爆炸音效(), 1f);
+
+
+                if (Player.爆炸模式 > 0)
+                {
+                    CreateBoom(transform.position);
+
+                }
+
+                爆炸金币显示();
             }
-
-
-            if (Player.爆炸模式 > 0)
-            {
-                CreateBoom(transform.position);
-
-            }
-
-            爆炸金币显示();
         }else
         if (collision.gameObject.tag == "球" && collision.gameObject.GetComponent<Ball>().类型 == 类型 && collision.gameObject.GetComponent<Ball>().类型 == 9 && 合并状态 == 0 && collision.gameObject.GetComponent<Ball>().合并状态 == 0)
         {
@@ -166,10 +166,10 @@ public class Ball : MonoBehaviour
                 Ui.增加金币(获得金币());
                 SoundManager.Instance.PlayEffect(爆炸音效(), 1f);
                 Player.出骰子();
-            }
 
-            CreateBoom(transform.position);
-            爆炸金币显示();
+                CreateBoom(transform.position);
+                爆炸金币显示();
+            }
         }
 
         if (collision.gameObject.tag == "黑洞" && collision.gameObject.GetComponent<Ball>().等待==false)

@@ -23,9 +23,8 @@ public static class Rigidbody2DExt
 			{
 				calculatedForce = 0;
 			}
-			// The offset is not normalised, so the magnitude is (radius − d)·force·d. Radius 5,
-			// distance 2, force 10 gives 3·10·2 = 60.
-			Vector2 force = calculatedForce * explosionForce * (new Vector2(rb.gameObject.transform.position.x, rb.gameObject.transform.position.y) - explosionPosition);
+			// The magnitude is (radius − d)·force, along the direction tilted up by upwardsModifier.
+			Vector2 force = calculatedForce * explosionForce * explosionDir;
 			rb.AddForce(force, mode);
 		}
 

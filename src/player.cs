@@ -509,6 +509,7 @@ public class player : MonoBehaviour
                 mui.小值t.text = "余 " + (获取金币真值()%10000).ToString();
             }else {
             mui.金币t.text = (获取金币真值()).ToString();
+            mui.小值t.text = "";
             }
 
             if(获取黑洞球消耗() >= 100000000) {

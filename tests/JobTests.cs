@@ -69,7 +69,7 @@ public class JobTests : Play
         Spawn(1, 0, -2);
         var neighbour = Spawn(4, 2.5f, -6);
         Wait(1.2f);
-        Assert.True(neighbour.transform.position.x > 2.6f);
+        Assert.True(neighbour.transform.position.x > 2.55f);
         Host.Run("click 爆炸");
         Assert.Equal("爆炸关", Text("爆炸"));
         Assert.Equal(0, PlayerPrefs.GetInt("boom"));

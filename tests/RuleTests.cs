@@ -88,10 +88,13 @@ public class RuleTests : Play
     {
         var near = Spawn(0, 2, 0).GetComponent<Rigidbody2D>();
         var far = Spawn(0, -6, 0).GetComponent<Rigidbody2D>();
-        near.AddExplosionForce(10, Vector2.zero, 5, 1, ForceMode2D.Force);
-        far.AddExplosionForce(10, Vector2.zero, 5, 1, ForceMode2D.Force);
-        Assert.Equal(3 * 10 * 2 * Engine.step, near.velocity.x, 3);
-        Assert.Equal(0, near.velocity.y);
+        var centre = Spawn(0, 0, 0).GetComponent<Rigidbody2D>();
+        foreach (var body in new[] { near, far, centre })
+            body.AddExplosionForce(10, Vector2.zero, 5, 1, ForceMode2D.Force);
+        Assert.Equal(3 * 10 * 2 / System.Math.Sqrt(5) * Engine.step, near.velocity.x, 3);
+        Assert.Equal(3 * 10 / System.Math.Sqrt(5) * Engine.step, near.velocity.y, 3);
         Assert.Equal(Vector2.zero, far.velocity);
+        Assert.Equal(0, centre.velocity.x);
+        Assert.Equal(5 * 10 * Engine.step, centre.velocity.y, 3);
     }
 }
