@@ -7,7 +7,7 @@ internal static class ListPool<T>
     /// One pool per element type. Every list taken with Get must be released once and not used
     /// after.
     /// </summary>
-    private static readonly ObjectsPools<List<T>> s_ListPool = new ObjectsPools<List<T>>(null, new UnityAction<List<T>>(l => l.Clear()));
+    private static readonly ObjectPool<List<T>> s_ListPool = new ObjectPool<List<T>>(null, new UnityAction<List<T>>(l => l.Clear()));
 
     public static List<T> Get()
     {

@@ -4,13 +4,13 @@ using UnityEngine.Events;
 /// <summary>
 /// Keeps released items for reuse. Get hands out a kept item, or a new one when none is kept.
 /// </summary>
-public class ObjectsPools<T> where T : new()
+public class ObjectPool<T> where T : new()
 {
     private readonly Stack<T> m_Kept = new Stack<T>();
     private readonly UnityAction<T> m_ActionOnGet;
     private readonly UnityAction<T> m_ActionOnRelease;
 
-    public ObjectsPools(UnityAction<T> actionOnGet, UnityAction<T> actionOnRelease)
+    public ObjectPool(UnityAction<T> actionOnGet, UnityAction<T> actionOnRelease)
     {
         m_ActionOnGet = actionOnGet;
         m_ActionOnRelease = actionOnRelease;
