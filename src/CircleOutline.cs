@@ -91,7 +91,7 @@ public class CircleOutline : ModifiedShadow
         {
             float radiusX = radiusXDelta * j;
             float radiusY = radiusYDelta * j;
-            float angleDelta = 360f * Mathf.Deg2Rad / (float)sampleCount;
+            float angleDelta = 360f * Mathf.Deg2Rad / sampleCount;
             // Odd rings are turned by half a step, so their samples fall between those of the
             // neighbouring rings.
             float startAngle = (j % 2) * angleDelta * 0.5f;

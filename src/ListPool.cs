@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using UnityEngine.Events;
 
 internal static class ListPool<T>
 {
@@ -7,7 +6,7 @@ internal static class ListPool<T>
     /// One pool per element type. Every list taken with Get must be released once and not used
     /// after.
     /// </summary>
-    private static readonly ObjectPool<List<T>> s_ListPool = new ObjectPool<List<T>>(null, new UnityAction<List<T>>(l => l.Clear()));
+    private static readonly ObjectPool<List<T>> s_ListPool = new ObjectPool<List<T>>(null, l => l.Clear());
 
     public static List<T> Get()
     {

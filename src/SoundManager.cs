@@ -117,7 +117,7 @@ public class SoundManager : MonoBehaviour {
     public void StopEffectLoop()
     {
         // The current pass of the clip finishes; nothing is cut.
-        m_ASEffect.loop = false; ;
+        m_ASEffect.loop = false;
     }
 
     public void StopEffect()
