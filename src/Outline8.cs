@@ -12,9 +12,9 @@ public class Outline8 : ModifiedShadow
         }
 
         // Eight offset copies plus the original, so 9 times the vertex count.
-        var neededCpacity = verts.Count * 9;
-        if (verts.Capacity < neededCpacity)
-            verts.Capacity = neededCpacity;
+        var neededCapacity = verts.Count * 9;
+        if (verts.Capacity < neededCapacity)
+            verts.Capacity = neededCapacity;
 
         var start = 0;
         var end = verts.Count;
