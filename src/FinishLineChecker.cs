@@ -23,26 +23,26 @@ public class FinishLineChecker : MonoBehaviour
         RaycastHit2D[] ray = Physics2D.RaycastAll(transform.position, Vector3.right, 100);
 
         int i;
-        bool qiu = false;
+        bool 有球 = false;
         for (i = 0; i < ray.Length; i++)
         {
             if (ray[i].collider.gameObject.tag == "球")
             {
                 开始计时 = 1;
-                qiu = true;
+                有球 = true;
             }
         }
 
         if (type == 1)
         {
-            if (!qiu)
+            if (!有球)
             {
                 开始计时 = 0;
             }
         }
         else
         {
-            if (qiu)
+            if (有球)
             {
                if( transform.parent.gameObject.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("终点线"))
                 {
