@@ -234,31 +234,30 @@ public class player : MonoBehaviour
         UI操作();
     }
 
-    public void 语音播报(long 最高值s) {
+    public void 语音播报(long 值) {
         if(语音表 != null) {
             语音表.Clear();
         }
         语音表 = new List<SoundName>();
-        long 值 = 最高值s;
-        long 位 = 值 % 10000;
-        long 十位 = (值 - 位)/10000;
-        long 百位 = 十位 % 10000;
-        long 千位 = 十位 / 10000 % 10000;
+        long 个级 = 值 % 10000;
+        long 万数 = (值 - 个级)/10000;
+        long 万级 = 万数 % 10000;
+        long 亿级 = 万数 / 10000 % 10000;
 
         语音表.Add(SoundName.语音元);
-        if(千位 > 0) {
+        if(亿级 > 0) {
             语音表.Add(SoundName.语音亿);
-            计算值(千位);
+            计算值(亿级);
             return;
         }
-        if(百位 > 0) {
+        if(万级 > 0) {
             语音表.Add(SoundName.语音万);
-            计算值(百位);
+            计算值(万级);
             return;
         }
         
-        if(位 > 0) {
-            计算值(位);
+        if(个级 > 0) {
+            计算值(个级);
             return;
         }
     }
@@ -284,24 +283,24 @@ public class player : MonoBehaviour
     }
     private void 计算值(long 值) {
         bool 还没有读0 = true;
-        long 今日 = 0;
-        int 进位 = 0;
+        long 数字 = 0;
+        int 数位 = 0;
         bool 不插入 = false;
         while (值!=0) {
-            if(进位 == 1 && 值 % 10 != 0) {
+            if(数位 == 1 && 值 % 10 != 0) {
             语音表.Add(SoundName.语音十);
             }
-            if(进位 == 2 && 值 % 10 != 0) {
+            if(数位 == 2 && 值 % 10 != 0) {
             语音表.Add(SoundName.语音百);
             }
-            if(进位 == 3 && 值 % 10 != 0) {
+            if(数位 == 3 && 值 % 10 != 0) {
             语音表.Add(SoundName.语音千);
             }
             if(值 == 0) {
                 return;
             }
             if(值 %10!=0) {
-                今日 = (值 % 10);
+                数字 = (值 % 10);
                 if(还没有读0) {
                     还没有读0 = false;
                     不插入 = false;
@@ -318,13 +317,13 @@ public class player : MonoBehaviour
 
 
             if(不插入 == false) {
-                语音表.Add(获取语音值 ((int)今日));
+                语音表.Add(获取语音值 ((int)数字));
             }
-            进位++;
+            数位++;
 
             值 = 值 / 10;
         }
-        进位 = 0;
+        数位 = 0;
 
     }
     private SoundName 获取语音值(int type) {
