@@ -423,10 +423,10 @@ public class player : MonoBehaviour
         开始下一局 = Time.time;
         游戏状态 = 4;
 
-        GameObject 获得裂 = Instantiate(结算金币);
-        获得裂.transform.parent = mui.transform.Find("Canvas").transform;
-        获得裂.transform.localPosition = new Vector3(-126.6f,82.4f);
-        获得裂.transform.localScale = new Vector3(1,1,1);
+        GameObject 结算金币obj = Instantiate(结算金币);
+        结算金币obj.transform.parent = mui.transform.Find("Canvas").transform;
+        结算金币obj.transform.localPosition = new Vector3(-126.6f,82.4f);
+        结算金币obj.transform.localScale = new Vector3(1,1,1);
         金币 += mui.金币*5;
         保存金币();
         同步金币();
@@ -462,9 +462,9 @@ public class player : MonoBehaviour
         开始下一局 = Time.time;
         游戏状态 = 4;
 
-        GameObject 获得裂 = Instantiate(结算金币);
-        获得裂.transform.parent = mui.transform.Find("Canvas").transform;
-        获得裂.transform.localPosition = new Vector3(-126.6f,82.4f);
+        GameObject 结算金币obj = Instantiate(结算金币);
+        结算金币obj.transform.parent = mui.transform.Find("Canvas").transform;
+        结算金币obj.transform.localPosition = new Vector3(-126.6f,82.4f);
         金币 += mui.金币*5;
         保存金币();
         同步金币();
